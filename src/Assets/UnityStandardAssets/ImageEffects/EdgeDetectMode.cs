@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public enum EdgeDetectMode
+{
+    TriangleDepthNormals = 0,
+    RobertsCrossDepthNormals = 1,
+    SobelDepth = 2,
+    SobelDepthThin = 3,
+    TriangleLuminance = 4
+}
