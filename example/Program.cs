@@ -21,7 +21,7 @@ while (Console.ReadLine() is string line) {
 		"move" => new[] { Finger(TouchPhase.Moved, a, b) },
 		"end" => new[] { Finger(TouchPhase.Ended, a, b) },
 		// Two fingers: the first holds still, the second has moved a pixels away from it since the last frame.
-		"pinch" => new[] { Finger(TouchPhase.Stationary, 400, 300), new Touch { phase = TouchPhase.Moved, position = new Vector2(500 + a, 300), deltaPosition = new Vector2(a, 0) } },
+		"pinch" => new[] { Finger(TouchPhase.Stationary, 400, 300), Finger(TouchPhase.Moved, 500 + a, 300, a) },
 		_ => new Touch[0]
 	};
 	orbit.Update();
@@ -29,4 +29,4 @@ while (Console.ReadLine() is string line) {
 	Console.WriteLine($"position {camera.transform.position} eulerAngles {camera.transform.eulerAngles}");
 }
 
-static Touch Finger(TouchPhase phase, float x, float y) => new Touch { phase = phase, position = new Vector2(x, y) };
+static Touch Finger(TouchPhase phase, float x, float y, float moved = 0) => new Touch { phase = phase, position = new Vector2(x, y), deltaPosition = new Vector2(moved, 0) };
