@@ -132,7 +132,7 @@ public class camRot : MonoBehaviour {
 			
 			distanceCurrent = Mathf.Clamp(distanceCurrent, distanceMin, distanceMax);
 			
-			y = ClampAngle(y, (float)yMinLimit, (float)yMaxLimit);
+			y = ClampAngle(y, yMinLimit, yMaxLimit);
 			
 			Quaternion rotation = Quaternion.Euler(y + 19.74528f, x, 0);
 			Vector3 position = rotation * new Vector3(0, 0, -distanceCurrent) + target.position;
