@@ -119,14 +119,10 @@ public class camRot : MonoBehaviour {
 			distanceCurrent = distanceCurrent - ( Input.GetAxis("Mouse ScrollWheel") * scrollSpeed );
 			
 			if(Input.touchCount > 1) {
-				Touch touch;
-				Vector2 currentDelta;
-				Vector2 prevDelta ;
-				
-				touch = Input.GetTouch(0);
+				Touch touch = Input.GetTouch(0);
 	            Touch touch1 = Input.GetTouch(1);
-	            currentDelta = touch.position - touch1.position;
-	            prevDelta = touch.position - touch.deltaPosition - ( touch1.position - touch1.deltaPosition );
+	            Vector2 currentDelta = touch.position - touch1.position;
+	            Vector2 prevDelta = touch.position - touch.deltaPosition - ( touch1.position - touch1.deltaPosition );
 	            distanceCurrent = distanceCurrent - ( currentDelta.magnitude - prevDelta.magnitude ) / 2;
 			}
 			
