@@ -152,10 +152,10 @@ public class camRot : MonoBehaviour {
         Vector3 accelerationSnapshot = Input.acceleration;
         Quaternion rotateQuaternion = Quaternion.FromToRotation(new Vector3(352.1544f, 0f, 0f), accelerationSnapshot);
         Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, rotateQuaternion, new Vector3(1f, 1f, 1f));
-        this.calibrationMatrix = matrix.inverse;
+        calibrationMatrix = matrix.inverse;
     }
 
     public virtual Vector3 getAccelerometer(Vector3 accelerator) {
-        return this.calibrationMatrix.MultiplyVector(accelerator);
+        return calibrationMatrix.MultiplyVector(accelerator);
     }
 }
