@@ -65,6 +65,7 @@ namespace UnityEngine {
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 zero => new Vector3();
+		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => (N.Vector3)a + (N.Vector3)b;
 		public static implicit operator N.Vector3(Vector3 v) => new N.Vector3(v.x, v.y, v.z);
 		public static implicit operator Vector3(N.Vector3 v) => new Vector3(v.X, v.Y, v.Z);

@@ -151,7 +151,7 @@ public class camRot : MonoBehaviour {
 	   public virtual void calibrateAccelerometer() {
         Vector3 accelerationSnapshot = Input.acceleration;
         Quaternion rotateQuaternion = Quaternion.FromToRotation(new Vector3(352.1544f, 0f, 0f), accelerationSnapshot);
-        Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, rotateQuaternion, new Vector3(1f, 1f, 1f));
+        Matrix4x4 matrix = Matrix4x4.TRS(Vector3.zero, rotateQuaternion, Vector3.one);
         calibrationMatrix = matrix.inverse;
     }
 
