@@ -155,7 +155,7 @@ public class camRot : MonoBehaviour {
         calibrationMatrix = matrix.inverse;
     }
 
-    public virtual Vector3 getAccelerometer(Vector3 accelerator) {
-        return calibrationMatrix.MultiplyVector(accelerator);
+    public virtual Vector3 getAccelerometer(Vector3 acceleration) {
+        return calibrationMatrix.MultiplyVector(acceleration);
     }
 }
